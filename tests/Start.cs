@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game as play/ does: the same prefabs and scene 0, with map files in a folder of the test's own.</summary>
+static class Start
+{
+	public static string NewFolder() => Directory.CreateTempSubdirectory("roguelike").FullName;
+
+	public static GameManager Game(string folder = null)
+	{
+		Engine.Reset();
+		GameManager.level = 0;
+		PublicMethods.floorFilePath = Path.Combine(folder ?? NewFolder(), "map");
+		global::Game.Build();
+		Engine.LoadScene(0);
+		return GameManager.instance;
+	}
+
+	public static (int row, int col) PlayerCell(GameManager game) =>
+		(Mathf.RoundToInt(game.player.transform.position.y + .25f), Mathf.RoundToInt(game.player.transform.position.x));
+
+	public static bool Dark(GameManager game, int row, int col) => !game.boardScript.invision(row, col, false)[0];
+
+	public static bool Walkable(int kind) => kind == 2 || kind == 3 || kind == 4;
+
+	/// <summary>The shortest way over walkable cells, from one cell to another, as the directions to step.</summary>
+	public static List<KeyCode> Way(int[,] floor, (int row, int col) from, (int row, int col) to)
+	{
+		var came = new Dictionary<(int, int), ((int, int) cell, KeyCode key)>();
+		var queue = new Queue<(int row, int col)>();
+		queue.Enqueue(from);
+		came[from] = (from, KeyCode.W);
+		var steps = new[] { (1, 0, KeyCode.W), (-1, 0, KeyCode.S), (0, -1, KeyCode.A), (0, 1, KeyCode.D) };
+		while (queue.Count > 0 && !came.ContainsKey(to))
+		{
+			var (r, c) = queue.Dequeue();
+			foreach (var (dr, dc, key) in steps)
+				if (Walkable(floor[r + dr, c + dc]) && came.TryAdd((r + dr, c + dc), ((r, c), key))) queue.Enqueue((r + dr, c + dc));
+		}
+		var way = new List<KeyCode>();
+		if (!came.ContainsKey(to)) return null;
+		for (var cell = to; cell != from; cell = came[cell].cell) way.Insert(0, came[cell].key);
+		return way;
+	}
+}
