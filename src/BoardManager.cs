@@ -529,7 +529,7 @@ public class BoardManager : MonoBehaviour
 		
 		// The file is rewritten even for a loaded floor, using the rows and columns passed in
 		// rather than the loaded size.
-		StreamWriter sw = new StreamWriter("C:\\Users\\player\\Documents\\Unity Projects\\Roguelike\\map" + level + ".map");
+		StreamWriter sw = new StreamWriter(PublicMethods.floorFilePath + level + ".map");
 		sw.WriteLine(rows + " " + columns);
 		
 		for (int i = 0; i < rows; i++) {

@@ -2,6 +2,11 @@ using UnityEngine;
 
 public class PublicMethods : MonoBehaviour
 {
+    /// <summary>
+    /// The map file of a level is this path, then the level, then ".map".
+    /// </summary>
+    public static string floorFilePath = "C:\\Users\\bradania\\Documents\\Unity Projects\\Roguelike\\map";
+
     // Start is called before the first frame update
     void Start()
     {
@@ -12,7 +17,7 @@ public class PublicMethods : MonoBehaviour
     /// Only tests whether the floor file exists and logs when it does not.
     /// </summary>
     public static bool loadFloorFile(int level){
-        if(System.IO.File.Exists("C:\\Users\\bradania\\Documents\\Unity Projects\\Roguelike\\map" + level + ".map"))
+        if(System.IO.File.Exists(floorFilePath + level + ".map"))
         {   
             return true;
         }
@@ -26,7 +31,7 @@ public class PublicMethods : MonoBehaviour
     /// the reader is then left open.
     /// </summary>
     public static int[][,] getFloorFile(int level){
-            System.IO.StreamReader reader = new System.IO.StreamReader("C:\\Users\\bradania\\Documents\\Unity Projects\\Roguelike\\map" + level + ".map");
+            System.IO.StreamReader reader = new System.IO.StreamReader(floorFilePath + level + ".map");
             string[] line = reader.ReadLine().Split(' ');
             int rows = int.Parse(line[0]);
             int cols = int.Parse(line[1]);
