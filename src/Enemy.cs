@@ -16,21 +16,21 @@ public class Enemy : MonoBehaviour
 	private Animator animator;
 	private BoxCollider2D boxCollider;
 	private Rigidbody2D rb2D;
-	void Start()
+	void Awake()
     {
     	animator = GetComponent<Animator>();
 		boxCollider = GetComponent<BoxCollider2D>();
 		rb2D = GetComponent<Rigidbody2D>();
 		isActive = false;
 		inVision = false;
-        
+		Update();
     }
 
     // Update is called once per frame
     void Update()
     {
-		// The .3 offset rounds the row up when the sprite sits slightly below its cell.
-		row = (int)(transform.position.y+.3f);
+		// The sprite sits .3 below its cell, so y+.3 rounds to the row.
+		row = Mathf.RoundToInt(transform.position.y+.3f);
 		col = (int)(transform.position.x);
     }
 
@@ -111,7 +111,7 @@ public class Enemy : MonoBehaviour
 			if (row > 0) { 
 				if (step[row-1,col] == step[row,col]-1) {
 					if ((map[row-1,col] == 2 || map[row-1,col] == 3)) {
-						if (Player.row != row-1 || Player.col != col) {
+						if (trow != row-1 || tcol != col) {
 							StartCoroutine(Move(0,-1));
 							return;
 						}
@@ -124,7 +124,7 @@ public class Enemy : MonoBehaviour
 			if (row < map.GetLength(0)-1) { 
 				if (step[row+1,col] == step[row,col]-1) {
 					if ((map[row+1,col] == 2 || map[row+1,col] == 3)) {
-						if (Player.row != row+1 || Player.col != col) {
+						if (trow != row+1 || tcol != col) {
 							StartCoroutine(Move(0,1));
 							return;
 						}
@@ -137,7 +137,7 @@ public class Enemy : MonoBehaviour
 			if (col > 0) { 
 				if (step[row,col-1] == step[row,col]-1) {
 					if ((map[row,col-1] == 2 || map[row,col-1] == 3)) {
-						if (Player.row != row || Player.col != col-1) {
+						if (trow != row || tcol != col-1) {
 							StartCoroutine(Move(-1,0));
 							return;
 						}
@@ -150,7 +150,7 @@ public class Enemy : MonoBehaviour
 			if (col < map.GetLength(1)-1) { 
 				if (step[row,col+1] == step[row,col]-1) {
 					if ((map[row,col+1] == 2 || map[row,col+1] == 3)) {
-						if (Player.row != row || Player.col != col+1) {
+						if (trow != row || tcol != col+1) {
 							StartCoroutine(Move(1,0));
 							return;
 						}

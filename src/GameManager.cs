@@ -72,7 +72,8 @@ public class GameManager : MonoBehaviour
     private void CreateEnemies(){
         for(int i = 0; i < boardScript.enemies.Count; i++){
             enemies.Add(Instantiate(enemy, new Vector2(boardScript.enemies[i][1], boardScript.enemies[i][0]-0.3f), Quaternion.identity));
-            enemies[i].GetComponent<Enemy>().map = boardScript.mazes[level];
+            // The new enemy gets the floor on screen, which the player walks.
+            enemies[enemies.Count-1].GetComponent<Enemy>().map = playerscript.floor;
         }
     }
     
@@ -102,7 +103,7 @@ public class GameManager : MonoBehaviour
         player.transform.position = new Vector2(col, row-0.25f);
         for(int i = 0; i < enemies.Count; i++){
             bool[] enemyvision 
-            = boardScript.invision((int)(enemies[i].transform.position.y + 0.3f),(int)(enemies[i].transform.position.x), enemies[i].GetComponent<Enemy>().isActive);
+            = boardScript.invision(Mathf.RoundToInt(enemies[i].transform.position.y + 0.3f),(int)(enemies[i].transform.position.x), enemies[i].GetComponent<Enemy>().isActive);
             enemies[i].GetComponent<Enemy>().isActive  = enemyvision[0];
             enemies[i].GetComponent<Enemy>().inVision  = enemyvision[1];
             enemies[i].GetComponent<Enemy>().huntPlayer(row, col); 
