@@ -147,6 +147,7 @@ public class BoardManager : MonoBehaviour
 	/// caches them under level.
 	/// </summary>
 	public void generatefloor(int level, int rows, int columns, int rooms) {
+		spawnareas = new List<int[]>();
 		if (PublicMethods.loadFloorFile(level)) {
 			floordata = PublicMethods.getFloorFile(level);
 			for (int m = 0; m < floordata[1].GetLength(0); m++) {

@@ -34,10 +34,15 @@ public class GameManager : MonoBehaviour
         if (instance == null) {
             instance = this;
         } else if (instance != this) {
+            // This copy is discarded, and the surviving GameManager builds the next floor.
             Destroy(gameObject);
+            instance.Awake();
+            return;
         }
         DontDestroyOnLoad(gameObject); 
         playerscript = player.GetComponent<Player>();
+        // Ends a step that is still under way, so that it does not carry the player on.
+        playerscript.StopAllCoroutines();
         boardScript = GetComponent<BoardManager>();
         cam = Camera.main;
         // Integer division comes before Ceil, so Ceil has no effect. For example, 15 columns gives
