@@ -106,9 +106,8 @@ public class BoardManager : MonoBehaviour
 
 				// Percision for float of ray
 				float percision = 2;
-				// With percision 2, samples fall every half tile from 1 to 9.5 tiles, so the view
-				// reaches at most about 10 tiles; range does not limit it.
-				for (float b = 1 * percision; b < 10 * percision; b++) {
+				// With percision 2, samples fall every half tile from 1 tile to just short of range.
+				for (float b = 1 * percision; b < range * percision; b++) {
 					int ceilx = Mathf.RoundToInt(ray.GetPoint(b/percision).x);
 					int ceily = Mathf.RoundToInt(ray.GetPoint(b/percision).y);
 					// toggles light off
