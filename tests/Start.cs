@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -10,26 +11,35 @@ static class Start
 {
 	public static string NewFolder() => Directory.CreateTempSubdirectory("roguelike").FullName;
 
-	public static GameManager Game(string folder = null)
+	public static GameManager Game(string folder = null, bool fogofwar = true)
 	{
 		Engine.Reset();
 		GameManager.level = 0;
 		PublicMethods.floorFilePath = Path.Combine(folder ?? NewFolder(), "map");
 		global::Game.Build();
+		Engine.scenes[0][0].GetComponent<Loader>().gameManager.GetComponent<GameManager>().fogofwar = fogofwar;
 		Engine.LoadScene(0);
 		return GameManager.instance;
 	}
 
-	public static (int row, int col) PlayerCell(GameManager game) =>
-		(Mathf.RoundToInt(game.player.transform.position.y + .25f), Mathf.RoundToInt(game.player.transform.position.x));
+	public static (int row, int col) PlayerCell(GameManager game) => Cell(game.player, .25f);
+
+	public static (int row, int col) Cell(GameObject g, float below = .3f) =>
+		(Mathf.RoundToInt(g.transform.position.y + below), Mathf.RoundToInt(g.transform.position.x));
+
+	public static void Frames(int count)
+	{
+		for (int i = 0; i < count; i++) Engine.Frame();
+	}
 
 	public static bool Dark(GameManager game, int row, int col) => !game.boardScript.invision(row, col, false)[0];
 
 	public static bool Walkable(int kind) => kind == 2 || kind == 3 || kind == 4;
 
-	/// <summary>The shortest way over walkable cells, from one cell to another, as the directions to step.</summary>
-	public static List<KeyCode> Way(int[,] floor, (int row, int col) from, (int row, int col) to)
+	/// <summary>The shortest way over walkable cells (the player's, by default), from one cell to another, as the directions to step.</summary>
+	public static List<KeyCode> Way(int[,] floor, (int row, int col) from, (int row, int col) to, Func<int, bool> walkable = null)
 	{
+		walkable ??= Walkable;
 		var came = new Dictionary<(int, int), ((int, int) cell, KeyCode key)>();
 		var queue = new Queue<(int row, int col)>();
 		queue.Enqueue(from);
@@ -39,7 +49,7 @@ static class Start
 		{
 			var (r, c) = queue.Dequeue();
 			foreach (var (dr, dc, key) in steps)
-				if (Walkable(floor[r + dr, c + dc]) && came.TryAdd((r + dr, c + dc), ((r, c), key))) queue.Enqueue((r + dr, c + dc));
+				if (walkable(floor[r + dr, c + dc]) && came.TryAdd((r + dr, c + dc), ((r, c), key))) queue.Enqueue((r + dr, c + dc));
 		}
 		var way = new List<KeyCode>();
 		if (!came.ContainsKey(to)) return null;

@@ -74,10 +74,10 @@ public class PlayerTests
 		Engine.KeyDown(KeyCode.S);
 		Engine.Frame();
 		Engine.KeyDown(KeyCode.D);
-		for (int i = 0; i < 20; i++) Engine.Frame();
+		Start.Frames(20);
 		Engine.KeyUp(KeyCode.S);
 		Engine.KeyUp(KeyCode.D);
-		for (int i = 0; i < Game.FramesPerKey; i++) Engine.Frame();
+		Start.Frames(Game.FramesPerKey);
 
 		Assert.Equal(start + new Vector3(1, -1, 0), game.player.transform.position);
 	}
