@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -33,6 +34,24 @@ static class Start
 	}
 
 	public static bool Dark(GameManager game, int row, int col) => !game.boardScript.invision(row, col, false)[0];
+
+	/// <summary>
+	/// Writes floor 0 as a map file: the start room, its door at (4,9), and a square loop of corridors, rows 5 to 15
+	/// and columns 9 to 15, with the stairs above its corner at (16,9); walls elsewhere. Its one spawn cell is (12,15).
+	/// </summary>
+	public static void LoopFloor(string folder)
+	{
+		var kinds = new int[21, 19];
+		for (int r = 0; r < 21; r++)
+			for (int c = 0; c < 19; c++)
+				kinds[r, c] = r >= 1 && r <= 3 && c >= 7 && c <= 11 || (c == 9 || c == 15) && r >= 5 && r <= 15 || (r == 5 || r == 15) && c >= 9 && c <= 15 ? 2 : 1;
+		kinds[4, 9] = 3;
+		kinds[16, 9] = 4;
+		var flags = new int[21, 19];
+		flags[12, 15] = 2;
+		string Layer(int[,] layer) => string.Concat(Enumerable.Range(0, 21).Select(r => string.Join(" ", Enumerable.Range(0, 19).Select(c => layer[r, c])) + "\n"));
+		File.WriteAllText(Path.Combine(folder, "map0.map"), "21 19\n" + Layer(kinds) + Layer(flags));
+	}
 
 	public static bool Walkable(int kind) => kind == 2 || kind == 3 || kind == 4;
 
