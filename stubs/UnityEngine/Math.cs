@@ -81,10 +81,7 @@ namespace UnityEngine
 		public Vector3 GetPoint(float distance) => origin + direction * distance;
 	}
 
-	public struct LayerMask
-	{
-		public int value;
-	}
+	public struct LayerMask { }
 
 	public static class Mathf
 	{
