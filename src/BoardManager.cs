@@ -625,7 +625,7 @@ public class BoardManager : MonoBehaviour
 				}
 			}
 			// Check right
-			if (p < floordata[0].GetLength(1)-2) {
+			if (p < floordata[0].GetLength(1)-3) {
 				if (floordata[0][q,p+2] == tempdark && startcheck(q,p+2)) {
 					tempadd.Add(3);
 				}

@@ -54,8 +54,8 @@ public class Enemy : MonoBehaviour
 			List<int> tempq = new List<int>();
 			List<int> tempp = new List<int>();
 			tempq.Add(trow); tempp.Add(tcol);
-			// If this enemy's cell cannot be reached, the queue empties and tempq[0] throws.
-			while(found == false) {
+			// If this enemy's cell cannot be reached, the queue empties and the enemy stays where it is.
+			while(found == false && tempq.Count > 0) {
 				int q = tempq[0];	int p = tempp[0];
 				tempq.RemoveAt(0); tempp.RemoveAt(0);
 				// reached this enemy

@@ -100,7 +100,7 @@ public class GameManager : MonoBehaviour
         // The spawn chance in percent is level/4 in integer division. Level 8 gives 2%, and levels
         // below 4 never spawn.
         if(Random.Range(0, 100) < (int)(level/4)){
-            boardScript.AddEnemies(level, 1);
+            boardScript.AddEnemies(level-1, 1);
             CreateEnemies();
         }
         boardScript.showvision(fogofwar, row, col, visionrange+1);

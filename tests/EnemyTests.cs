@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -48,6 +49,26 @@ public class EnemyTests
 			var spawn = (game.boardScript.enemies[i][0], game.boardScript.enemies[i][1]);
 			Assert.Equal(Distance(game, spawn) - 1, Distance(game, Start.Cell(game.enemies[i])));
 		}
+	}
+
+	[Fact]
+	public void AnEnemyWithNoWayToThePlayerStaysAndTheTurnGoesOn()
+	{
+		var folder = Start.NewFolder();
+		Start.LoopFloor(folder);
+		// Walls above and below the spawn cell (12,15) cut it off from the rest of the loop.
+		var path = Path.Combine(folder, "map0.map");
+		var lines = File.ReadAllLines(path);
+		foreach (var row in new[] { 11, 13 })
+			lines[1 + row] = string.Join(" ", lines[1 + row].Split(' ').Select((kind, col) => col == 15 ? "1" : kind));
+		File.WriteAllLines(path, lines);
+
+		var game = Start.Game(folder, fogofwar: false);
+		Start.Frames(Game.FramesPerKey);
+
+		Assert.Empty(Engine.errors);
+		Assert.Equal(1, GameManager.level);
+		Assert.Equal((12, 15), Start.Cell(game.enemies[0]));
 	}
 
 	[Fact]

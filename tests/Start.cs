@@ -12,13 +12,15 @@ static class Start
 {
 	public static string NewFolder() => Directory.CreateTempSubdirectory("roguelike").FullName;
 
-	public static GameManager Game(string folder = null, bool fogofwar = true)
+	public static GameManager Game(string folder = null, bool fogofwar = true, int columns = 19)
 	{
 		Engine.Reset();
 		GameManager.level = 0;
 		PublicMethods.floorFilePath = Path.Combine(folder ?? NewFolder(), "map");
 		global::Game.Build();
-		Engine.scenes[0][0].GetComponent<Loader>().gameManager.GetComponent<GameManager>().fogofwar = fogofwar;
+		var manager = Engine.scenes[0][0].GetComponent<Loader>().gameManager.GetComponent<GameManager>();
+		manager.fogofwar = fogofwar;
+		manager.columns = columns;
 		Engine.LoadScene(0);
 		return GameManager.instance;
 	}

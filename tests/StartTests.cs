@@ -25,16 +25,20 @@ public class StartTests
 
 public class FloorTests
 {
-	[Fact]
-	public void AGeneratedFloorIsWalledInWithOneStairsReachableFromTheStartRoom()
+	[Theory]
+	[InlineData(19)]
+	// The start corridor then grows along even columns, up to the one before the last.
+	[InlineData(21)]
+	public void AGeneratedFloorIsWalledInWithOneStairsReachableFromTheStartRoom(int columns)
 	{
 		var folder = Start.NewFolder();
-		var game = Start.Game(folder);
+		var game = Start.Game(folder, columns: columns);
+		Assert.Empty(Engine.errors);
 		var floor = game.boardScript.getfloor(0);
 
 		int stairs = 0;
 		for (int r = 0; r < 21; r++)
-			for (int c = 0; c < 19; c++)
+			for (int c = 0; c < columns; c++)
 			{
 				if (!Start.Walkable(floor[r, c])) continue;
 				if (floor[r, c] == 4) stairs++;
