@@ -27,7 +27,7 @@ public class FloorTests
 {
 	[Theory]
 	[InlineData(19)]
-	// The start corridor then grows along even columns, up to the one before the last.
+	// The start corridor then grows along even columns, toward the last one.
 	[InlineData(21)]
 	public void AGeneratedFloorIsWalledInWithOneStairsReachableFromTheStartRoom(int columns)
 	{
