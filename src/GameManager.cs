@@ -62,7 +62,7 @@ public class GameManager : MonoBehaviour
             enemies.RemoveAt(i);
         }
         boardScript.generatefloor(lvl, rows, columns, rooms);
-        boardScript.AddEnemies(lvl, Mathf.RoundToInt(2));
+        boardScript.AddEnemies(lvl, 2);
         boardScript.buildfloor(lvl);
         playerscript.rows = rows;
         playerscript.columns = columns;
@@ -99,7 +99,7 @@ public class GameManager : MonoBehaviour
         int col = (int)(player.transform.position.x);
         // The spawn chance in percent is level/4 in integer division. Level 8 gives 2%, and levels
         // below 4 never spawn.
-        if(Random.Range(0, 100) < (int)(level/4)){
+        if(Random.Range(0, 100) < level/4){
             boardScript.AddEnemies(level-1, 1);
             CreateEnemies();
         }
