@@ -429,7 +429,7 @@ public class BoardManager : MonoBehaviour
 			for(int row = 1; row < rows-1; row++) {
 				for (int col = 1; col < columns-1; col++) {
 					if (checkconnections(row,col) == 3) {
-						floordata[0][row,col] = -2;
+						floordata[0][row,col] = tempdark;
 						floordata[1][row,col] = 0;
 					}
 				}
@@ -437,7 +437,7 @@ public class BoardManager : MonoBehaviour
 			for(int row = 1; row < rows-1; row++) {
 				for (int col = columns-2; col > 0; col--) {
 					if (checkconnections(row,col) == 3) {
-						floordata[0][row,col] = -2;
+						floordata[0][row,col] = tempdark;
 						floordata[1][row,col] = 0;
 					}
 				}
@@ -445,7 +445,7 @@ public class BoardManager : MonoBehaviour
 			for(int row = rows-2; row > 0; row--) {
 				for (int col = 1; col < columns-1; col++) {
 					if (checkconnections(row,col) == 3) {
-						floordata[0][row,col] = -2;
+						floordata[0][row,col] = tempdark;
 						floordata[1][row,col] = 0;
 					}
 				}
@@ -453,7 +453,7 @@ public class BoardManager : MonoBehaviour
 			for(int row = rows-2; row > 0; row--) {
 				for (int col = columns-2; col > 0; col--) {
 					if (checkconnections(row,col) == 3) {
-						floordata[0][row,col] = -2;
+						floordata[0][row,col] = tempdark;
 						floordata[1][row,col] = 0;
 					}
 				}
@@ -573,16 +573,16 @@ public class BoardManager : MonoBehaviour
 	/// </summary>
 	int checkconnections(int row, int column) {
 		int total = 0;
-		if (floordata[0][row-1,column] == -2) {
+		if (floordata[0][row-1,column] == tempdark) {
 			total++;
 		}
-		if (floordata[0][row+1,column] == -2) {
+		if (floordata[0][row+1,column] == tempdark) {
 			total++;
 		}
-		if (floordata[0][row,column-1] == -2) {
+		if (floordata[0][row,column-1] == tempdark) {
 			total++;
 		}
-		if (floordata[0][row,column+1] == -2) {
+		if (floordata[0][row,column+1] == tempdark) {
 			total++;
 		}
 		return total;
